@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OpenProject : MonoBehaviour
+{
+    public int buildingId;//建筑id
+}
