@@ -157,7 +157,7 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetString(Enum.GetNames(typeof(MoneyType))[(int)type], money[(int)type].ToString());
         }
 
-        if ((int)type == (int)MoneyType.Coin)
+        if ((int)type == (int)MoneyType.Gold)
         {
             if (number > 0)
                 UIRoot.instance.uiTask.Get(1, number, 0);

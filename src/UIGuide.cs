@@ -91,7 +91,9 @@ public class UIGuide : UI {
 			close();
 		}
 		if (guideId == 0) {
+			Guide1();
 		} else if (guideId == 1) {
+			Guide2();
 		} else if (guideId == 2) { //任务引导
 			StartGuide(3,()=> {}, null, tranTask);
 		} else if (guideId == 3) {

@@ -3,10 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using DG.Tweening;
-using ProtocolBuffer;
 using EasyMobile;
-using pptn;
-using Me.WoodenMobile.Unity.HyperCasualGameKit;
 public class UILevelUp : UI {
 	public ShipItem[] items;
 	public Material gray;

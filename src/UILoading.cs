@@ -3,9 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using DG.Tweening;
-using ProtocolBuffer;
 using EasyMobile;
-using pptn;
 public class UILoading : UI {
 	public void OpenUI() {
 		UIRoot.instance.Open(this);

@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using ProtocolBuffer;
-using pptn;
-using Me.WoodenMobile.Unity.HyperCasualGameKit;
 using EasyMobile;
 public class UILucky : UI {
 	public override void Open() {

@@ -36,6 +36,7 @@ public class UIMain : UI
     }
     public void BtnShip()
     {
+        UIRoot.instance.uiBigShipTip.Show(0);
     }
 
     public void BtnSetting()
@@ -45,6 +46,8 @@ public class UIMain : UI
 
     public void BtnHouse()
     {
+        UIRoot.instance.uiHouse.Init(0);
+        UIRoot.instance.Open(UIRoot.instance.uiHouse);
     }
 
     public void BtnStore()
@@ -57,6 +60,7 @@ public class UIMain : UI
     }
     public void BtnManager()
     {
+        UIRoot.instance.Open(UIRoot.instance.uiManager);
     }
     public void BigShip()
     {

@@ -139,7 +139,7 @@ public class UIRole : UI
             int level = GameData.Instance.baseBuildingLevel[2];
             float roleRate = House_data.value[2, level];
             int roleId = Random.Range(0, (int)roleRate);
-            GameData.Instance.GetRole(roleId);
+            GameData.Instance.GetRole(roleId, true);
             UIRoot.instance.uiTask.Get(TaskType.staff, 1);
             GameData.Instance.GetMoney(MoneyType.Gold, -recruitPrice);
             UpdateItems();

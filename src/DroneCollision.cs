@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DroneCollision : MonoBehaviour
+{
+    public Drone drone;
+}

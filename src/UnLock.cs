@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UnLock : MonoBehaviour
+{
+    public int buildingId;
+}
