@@ -77,7 +77,9 @@ public static class Scenes
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             Type t = f.FieldType;
-            if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector))) continue;
+            object value = f.GetValue(c);
+            if (value is IList { Count: 0 } && f.Name.StartsWith("arrow")) value = null;
+            if (value != null || f.IsDefined(typeof(HideInInspector))) continue;
             if (t.IsArray && typeof(object) != t.GetElementType() && !t.GetElementType().IsValueType)
             {
                 int n = f.Name == "icons" ? IconCount(c) : Size(f.Name);

@@ -180,6 +180,8 @@ public class UILevelUp : UI {
 		}
 		GameData.Instance.OpenBuilding(nextBuildId);
 		LandMgr.instance.UpdateBuildActive(nextBuildId);
+		LandResourceMgr.Instance.UpdateAssigned();
+		UIRoot.instance.uiMain.UpdateSec();
 		UpdateNext();
 		UIRoot.instance.uiTask.Get(7, nextBuildId);
 	}
