@@ -333,11 +333,11 @@ public class GameData : MonoBehaviour
 
         float rate2 = (level / (50f * epic)) + 0.2f;
         float ff2 = UnityEngine.Random.Range(0, 0);
-        rate2 = Role_data.line[id] * (1 + ff2);
+        rate2 = Role_data.spend[id] * (1 + ff2);
 
         float rate3 = (level / (50f * epic)) + 0.2f;
         float ff3 = UnityEngine.Random.Range(0, 0);
-        rate3 = Role_data.line[id] * (1 + ff3);
+        rate3 = Role_data.countDown[id] * (1 + ff3);
 
         rolesLine.Add(rate1);
         rolesSpend.Add(rate2);

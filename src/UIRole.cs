@@ -110,6 +110,7 @@ public class UIRole : UI
         {
             curWorking.gameObject.SetActive(true);
             int index1 = GameData.Instance.workingStaffs[buildingId];
+            curWorking.index = index1;
             int id = GameData.Instance.rolesId[index1];
             curWorking.iconName.text = LanguageMgr.Instance.GetById(Role_data.name[id]);
             curWorking.level.text = (GameData.Instance.rolesLevel[index1] + 1) + "";
