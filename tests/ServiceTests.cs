@@ -12,7 +12,7 @@ public class ServiceTests : Play
 {
     sealed class Restart : Play
     {
-        public Restart(string file) : base(() => Host.LoadPrefs(file)) { }
+        public Restart(Action before) : base(before) { }
     }
 
     static void SaveAndRestart()
@@ -20,7 +20,7 @@ public class ServiceTests : Play
         string file = Path.GetTempFileName();
         Host.Quit();
         Host.SavePrefs(file);
-        new Restart(file);
+        new Restart(() => Host.LoadPrefs(file));
         File.Delete(file);
     }
 
@@ -62,6 +62,23 @@ public class ServiceTests : Play
         SaveAndRestart();
         Assert.Equal(long.MaxValue, Gold);
         Assert.Equal(3_000_000_000, Diamonds);
+    }
+
+    [Fact]
+    public void ANewDayCountsALoginAndEndsTheVideoBonus()
+    {
+        foreach (string day in new[] { "2000-01-01", DateTime.Now.ToString("yyyy-MM-dd") })
+        {
+            new Restart(() =>
+            {
+                PlayerPrefs.SetString("LoginDay", day);
+                PlayerPrefs.SetInt("LoginDays", 3);
+                PlayerPrefs.SetInt("watchTimes", 100);
+            });
+            bool newDay = day == "2000-01-01";
+            Assert.Equal(newDay ? 4 : 3, PlayerPrefs.GetInt("LoginDays"));
+            Assert.Equal(newDay ? 5f : 2.5f, GameData.Instance.GetSpeed(0));
+        }
     }
 
     [Fact]

@@ -9,7 +9,7 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T value);
     public delegate void TweenCallback();
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     public class Tween
     {

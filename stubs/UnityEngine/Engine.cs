@@ -25,7 +25,6 @@ namespace UnityEngine
         public static void Frame(float dt = 1f / 60)
         {
             Time.deltaTime = dt;
-            Time.time += dt;
             Input.down = Input.pressed && !Input.wasPressed;
             Input.up = !Input.pressed && Input.wasPressed;
             Input.wasPressed = Input.pressed;
@@ -67,7 +66,6 @@ namespace UnityEngine
             DG.Tweening.DOTween.tweens.Clear();
             SceneManagement.SceneManager.pending = null;
             PlayerPrefs.prefs.Clear();
-            Time.time = 0;
             Input.pressed = Input.wasPressed = false;
         }
 
@@ -88,7 +86,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time;
     }
 
     public static class Input
@@ -109,9 +106,6 @@ namespace UnityEngine
         internal static Dictionary<string, string> prefs = new Dictionary<string, string>();
         static CultureInfo inv = CultureInfo.InvariantCulture;
 
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
         public static void SetInt(string key, int value) => prefs[key] = value.ToString(inv);
         public static void SetFloat(string key, float value) => prefs[key] = value.ToString("R", inv);
         public static void SetString(string key, string value) => prefs[key] = value;
@@ -264,7 +258,6 @@ namespace UnityEngine
         }
 
         public void Call(string method, params object[] args) => Invoke(type, target, method, args);
-        public T Call<T>(string method, params object[] args) => (T)Invoke(type, target, method, args);
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -290,7 +283,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool allowSceneActivation;
-        public bool isDone;
         internal string scene;
     }
 }
@@ -311,7 +303,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in GameObject.all.ToArray())
                 if (go.transform.parent == null && !go.keepOnLoad) Object.DestroyImmediate(go);
             Host.scenes[op.scene]();
-            op.isDone = true;
         }
     }
 }

@@ -31,8 +31,6 @@ namespace UnityEngine
             go.keepOnLoad = true;
         }
 
-        public static void Destroy(Object o) => DestroyImmediate(o);
-
         public static void DestroyImmediate(Object o)
         {
             if (o is GameObject go)
