@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -78,7 +77,8 @@ public static class Scenes
         {
             Type t = f.FieldType;
             object value = f.GetValue(c);
-            if (value is IList { Count: 0 } && f.Name.StartsWith("arrow")) value = null;
+            bool components = t.IsGenericType && typeof(Component).IsAssignableFrom(t.GetGenericArguments()[0]);
+            if (value is IList { Count: 0 } && components) value = null;
             if (value != null || f.IsDefined(typeof(HideInInspector))) continue;
             if (t.IsArray && typeof(object) != t.GetElementType() && !t.GetElementType().IsValueType)
             {
@@ -91,11 +91,10 @@ public static class Scenes
             else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(t);
-                Type e = t.GetGenericArguments()[0];
-                if (typeof(Component).IsAssignableFrom(e) && f.Name.StartsWith("arrow"))
+                if (components)
                 {
                     Transform holder = Child(c.transform, f.Name).transform;
-                    for (int i = 0; i < Size(f.Name); i++) list.Add(Make(e, holder, i.ToString()));
+                    for (int i = 0; i < Size(f.Name); i++) list.Add(Make(t.GetGenericArguments()[0], holder, i.ToString()));
                 }
                 f.SetValue(c, list);
             }
@@ -106,14 +105,17 @@ public static class Scenes
         }
     }
 
-    static T Manager<T>(string name = null) where T : Component
+    // A script on a root object of its own name, built inactive so that it wakes with the scene.
+    static Component Manager(Type type)
     {
-        var go = new GameObject(name ?? typeof(T).Name);
+        var go = new GameObject(type.Name);
         go.SetActive(false);
-        T c = go.AddComponent<T>();
+        Component c = go.AddComponent(type);
         Wire(c);
         return c;
     }
+
+    static T Manager<T>() where T : Component => (T)Manager(typeof(T));
 
     static T Template<T>(string name) where T : Component
     {
@@ -122,7 +124,7 @@ public static class Scenes
         return c;
     }
 
-    static void Box(GameObject go, float size = 50) => go.AddComponent<BoxCollider>().size = new Vector3(size, size, 1);
+    static void Box(GameObject go) => go.AddComponent<BoxCollider>().size = new Vector3(50, 50, 1);
 
     static void BuildMain()
     {
@@ -132,19 +134,9 @@ public static class Scenes
         prefabs = prefabRoot.transform;
         var roots = new List<GameObject>();
 
-        roots.Add(Manager<GameData>().gameObject);
-        roots.Add(Manager<LanguageMgr>().gameObject);
-        MatMgr mat = Manager<MatMgr>();
-        mat.mats[0] = gray;
-        roots.Add(mat.gameObject);
-        foreach (Type t in new[] { typeof(MusicController), typeof(LandResourceMgr), typeof(ShopManager), typeof(ShipControler),
-            typeof(DroneMgr), typeof(ADMgr), typeof(TaskMgr), typeof(GameSetting), typeof(IAP) })
-        {
-            var go = new GameObject(t.Name);
-            go.SetActive(false);
-            Wire(go.AddComponent(t));
-            roots.Add(go);
-        }
+        foreach (Type t in new[] { typeof(GameData), typeof(LanguageMgr), typeof(MatMgr), typeof(MusicController),
+            typeof(LandResourceMgr), typeof(ShopManager), typeof(ShipControler), typeof(DroneMgr), typeof(ADMgr), typeof(TaskMgr), typeof(GameSetting), typeof(IAP) })
+            roots.Add(Manager(t).gameObject);
 
         var cam = new GameObject("Main Camera") { tag = "MainCamera" };
         cam.SetActive(false);

@@ -173,7 +173,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public Vector3 size = Vector3.one;
     }
 
@@ -189,7 +188,7 @@ namespace UnityEngine
             foreach (Collider c in Object.FindObjectsOfType<Collider>().OrderBy(c => c.transform.position.z))
             {
                 Vector3 p = c.transform.position;
-                if (c.enabled && Math.Abs(ray.origin.x - p.x) <= c.size.x / 2 && Math.Abs(ray.origin.y - p.y) <= c.size.y / 2)
+                if (Math.Abs(ray.origin.x - p.x) <= c.size.x / 2 && Math.Abs(ray.origin.y - p.y) <= c.size.y / 2)
                 {
                     hit.collider = c;
                     return true;
