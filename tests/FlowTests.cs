@@ -1,5 +1,3 @@
-using System.Globalization;
-using System.IO;
 using com.adsforce.sdk.unity;
 using com.unity3d.player;
 using UnityEngine;
@@ -11,28 +9,6 @@ public class FlowTests : Play
 {
     // At the start shop 0 (level 0, staffed, supplied) earns 10 gold every 5 s; income 108/min; a big ship brings 10.
     const string Main = "UIRoot/uiMain/", Guide = "UIRoot/uiGuide";
-
-    // Quits and starts the game again with the saved prefs, as a second run of the example, in a system language.
-    static void Restart(string culture = null)
-    {
-        CultureInfo ui = CultureInfo.CurrentUICulture;
-        string file = Path.GetTempFileName();
-        Host.Quit();
-        Host.SavePrefs(file);
-        Host.Reset();
-        Host.LoadPrefs(file);
-        File.Delete(file);
-        try
-        {
-            if (culture != null) CultureInfo.CurrentUICulture = new CultureInfo(culture);
-            Scenes.Start();
-            Do("wait 1.5");
-        }
-        finally
-        {
-            CultureInfo.CurrentUICulture = ui;
-        }
-    }
 
     static void CloseGuide() => Do("click UIRoot Close " + Guide);
 

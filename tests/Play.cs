@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using com.adsforce.sdk.unity;
 using com.unity3d.player;
 using UnityEngine;
@@ -12,7 +14,10 @@ public abstract class Play
 {
     protected Play() : this(null) { }
 
-    protected Play(Action before)
+    protected Play(Action before) => Begin(before);
+
+    // Starts the game anew on empty prefs, or on those that `before` sets.
+    protected static void Begin(Action before)
     {
         Host.Reset();
         UnityPlugin.calls.Clear();
@@ -21,6 +26,25 @@ public abstract class Play
         before?.Invoke();
         Scenes.Start();
         Do("wait 1.5");
+    }
+
+    // Quits and starts the game again on the saved prefs, as a second run of the example, in a system language.
+    protected static void Restart(string culture = null)
+    {
+        CultureInfo ui = CultureInfo.CurrentUICulture;
+        string file = Path.GetTempFileName();
+        Host.Quit();
+        Host.SavePrefs(file);
+        try
+        {
+            if (culture != null) CultureInfo.CurrentUICulture = new CultureInfo(culture);
+            Begin(() => Host.LoadPrefs(file));
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = ui;
+            File.Delete(file);
+        }
     }
 
     // Runs commands as the example does: each one, then a frame.

@@ -10,20 +10,6 @@ using Xunit;
 
 public class ServiceTests : Play
 {
-    sealed class Restart : Play
-    {
-        public Restart(Action before) : base(before) { }
-    }
-
-    static void SaveAndRestart()
-    {
-        string file = Path.GetTempFileName();
-        Host.Quit();
-        Host.SavePrefs(file);
-        new Restart(() => Host.LoadPrefs(file));
-        File.Delete(file);
-    }
-
     [Fact]
     public void SecondStartShowsSavedMoneyLevelsStaffAndOpenShops()
     {
@@ -35,7 +21,7 @@ public class ServiceTests : Play
         Assert.NotEqual("", staff);
         Do("click UIRoot/uiMain BtnHouse", "click UIRoot/uiHouse BtnLevelUp");
         long gold = Gold;
-        SaveAndRestart();
+        Restart();
         Do("wait 2");
         Assert.Equal(gold, Gold);
         Assert.Equal(EasyCode.LongString(gold), Text("UIRoot/uiMain/resources/0"));
@@ -59,7 +45,7 @@ public class ServiceTests : Play
         Give(long.MaxValue - 5, 3_000_000_000);
         Do("click UIRoot/uiMain BtnShip", "click UIRoot/uiBigShipTip BtnSure");
         Assert.Equal(long.MaxValue, Gold);
-        SaveAndRestart();
+        Restart();
         Assert.Equal(long.MaxValue, Gold);
         Assert.Equal(3_000_000_000, Diamonds);
     }
@@ -69,7 +55,7 @@ public class ServiceTests : Play
     {
         foreach (string day in new[] { "2000-01-01", DateTime.Now.ToString("yyyy-MM-dd") })
         {
-            new Restart(() =>
+            Begin(() =>
             {
                 PlayerPrefs.SetString("LoginDay", day);
                 PlayerPrefs.SetInt("LoginDays", 3);

@@ -6,10 +6,6 @@ using Random = UnityEngine.Random;
 
 public class StaffTests : Play
 {
-    public StaffTests() { }
-
-    StaffTests(Action before) : base(before) { }
-
     const string Role = "UIRoot/uiRole/", Sure = "UIRoot/uiSureTip/", Off = "UIRoot/uiOffline/", Epic = "UIRoot/uiEpic/grid/", Manual = "UIRoot/uiManual/";
 
     static string Tip => Text("UIRoot/uiTip/text");
@@ -22,11 +18,8 @@ public class StaffTests : Play
         Do("tap 0 0", "click UIRoot/uiLevelUp BtnSetRole");
     }
 
-    // Starts the game again from a saved game holding these prefs.
-    static void Restart(Action prefs) => new StaffTests(prefs);
-
     // A player back after `seconds` away, past the tutorial's first page.
-    static void ComeBack(double seconds, int manager = 0) => Restart(() =>
+    static void ComeBack(double seconds, int manager = 0) => Begin(() =>
     {
         PlayerPrefs.SetString("OfflineTime", DateTime.UtcNow.AddSeconds(-seconds).Ticks.ToString());
         PlayerPrefs.SetInt("GuideIndex_0", 1);
