@@ -68,8 +68,9 @@ public static class Program
     // As a Button's On Click: METHOD on the component at PATH that has it, with an int or a component for ARG.
     public static void Click(string path, string method, string arg = null)
     {
-        if (!Path(path).activeInHierarchy) throw new Exception(path + " is not shown");
-        foreach (Component c in Path(path).GetComponents<Component>())
+        GameObject target = Path(path);
+        if (!target.activeInHierarchy) throw new Exception(path + " is not shown");
+        foreach (Component c in target.GetComponents<Component>())
         {
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;

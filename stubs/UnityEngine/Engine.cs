@@ -28,7 +28,7 @@ namespace UnityEngine
             Input.down = Input.pressed && !Input.wasPressed;
             Input.up = !Input.pressed && Input.wasPressed;
             Input.wasPressed = Input.pressed;
-            var live = Behaviours();
+            var live = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour m in live)
                 if (!m.started && m.isActiveAndEnabled && !m.destroyed)
                 {
@@ -43,19 +43,9 @@ namespace UnityEngine
             SceneManagement.SceneManager.Activate();
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            var res = new List<MonoBehaviour>();
-            foreach (GameObject go in GameObject.all.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is MonoBehaviour m) res.Add(m);
-            return res;
-        }
-
         public static void Quit()
         {
-            foreach (MonoBehaviour m in Behaviours()) m.Call("OnApplicationQuit");
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>()) m.Call("OnApplicationQuit");
         }
 
         // Destroys every object and forgets time, tweens and prefs: a new start for the next test.

@@ -33,17 +33,10 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object o)
         {
-            if (o is GameObject go)
-            {
-                if (go.activeInHierarchy) go.Deactivate();
-                go.transform.SetParent(null, false, false);
-                go.MarkDestroyed();
-            }
-            else if (o is Component c)
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
+            var go = (GameObject)o;
+            if (go.activeInHierarchy) go.Deactivate();
+            go.transform.SetParent(null, false, false);
+            go.MarkDestroyed();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
