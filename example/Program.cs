@@ -65,23 +65,27 @@ public static class Program
 
     static GameObject Path(string path) => Scenes.Find(path) ?? throw new Exception("no object " + path);
 
-    // As a Button's On Click: METHOD on the component at PATH that has it, with an int or a component for ARG.
+    // As a Button's On Click: METHOD on the first component, at PATH or up its parents, that has it, with an int or a component for ARG.
     public static void Click(string path, string method, string arg = null)
     {
         GameObject target = Path(path);
         if (!target.activeInHierarchy) throw new Exception(path + " is not shown");
-        foreach (Component c in target.GetComponents<Component>())
+        if (target.GetComponent<Button>()?.enabled == false) throw new Exception(path + " is disabled");
+        for (Transform node = target.transform; node != null; node = node.parent)
         {
-            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-            if (m == null) continue;
-            object[] args = null;
-            if (arg != null)
+            foreach (Component c in node.gameObject.GetComponents<Component>())
             {
-                Type t = m.GetParameters()[0].ParameterType;
-                args = new[] { t == typeof(int) ? int.Parse(arg) : (object)Path(arg).GetComponent(t) };
+                MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                if (m == null) continue;
+                object[] args = null;
+                if (arg != null)
+                {
+                    Type t = m.GetParameters()[0].ParameterType;
+                    args = new[] { t == typeof(int) ? int.Parse(arg) : (object)Path(arg).GetComponent(t) };
+                }
+                m.Invoke(c, args);
+                return;
             }
-            m.Invoke(c, args);
-            return;
         }
         throw new Exception("no method " + method + " at " + path);
     }

@@ -149,6 +149,7 @@ public static class Scenes
         roots.Add(root.gameObject);
         var manual = Child(root.transform, "uiManual").AddComponent<UIManual>();
         manual.itemPrefab = Template<ItemManual>("itemManual");
+        for (int j = 0; j < manual.itemPrefab.roleNames.Length; j++) manual.itemPrefab.roleNames[j].transform.SetParent(manual.itemPrefab.iconNode[j].transform);
         Wire(manual);
         var panels = new List<GameObject>();
         int titleId = 1;
@@ -168,6 +169,7 @@ public static class Scenes
         root.uiRole.auto.grid = root.uiRole.grid;
         root.uiRole.item.transform.SetParent(prefabs);
         Child(root.uiMain.taskIma.transform, "icon").AddComponent<Image>();
+        root.uiLevelUp.items[1].transform.SetParent(root.uiLevelUp.node.transform);
         var next = Child(root.uiLevelUp.transform, "next").transform;
         root.uiLevelUp.nextNeed.transform.SetParent(next);
         root.uiLevelUp.nextIma.transform.SetParent(next);

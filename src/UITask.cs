@@ -47,7 +47,12 @@ public class UITask : UI
         else
         {
             int taskId = Task_data.id[taskIndex];
-            if (type != 7 && taskId != -1 && taskId != id)
+            if (type == 7)
+            {
+                id = value;
+                value = 1;
+            }
+            if (taskId != -1 && taskId != id)
             {
                 return;
             }

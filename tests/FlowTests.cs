@@ -82,7 +82,7 @@ public class FlowTests : Play
     [Fact]
     public void BigShipAdPaysPassengersAndStartsTheCooldown()
     {
-        Do("click UIRoot/uiMain BtnShip");
+        Do("click UIRoot/uiMain/bigShip BtnShip");
         Assert.Equal("10", Text("UIRoot/uiBigShipTip/reward"));
         long gold = Gold;
         Do("click UIRoot/uiBigShipTip BtnSure");
@@ -95,7 +95,7 @@ public class FlowTests : Play
         Do("wait 1.1");
         Assert.True(Open(Main + "bigShip"));
         gold = Gold;
-        Do("click UIRoot/uiMain BtnShip", "click UIRoot/uiBigShipTip BtnCancle");
+        Do("click UIRoot/uiMain/bigShip BtnShip", "click UIRoot/uiBigShipTip BtnCancle");
         Assert.Equal(gold, Gold);
         Assert.False(Open("UIRoot/uiBigShipTip"));
         Assert.False(Open(Main + "bigShip"));
@@ -181,6 +181,11 @@ public class FlowTests : Play
         Assert.Equal("0/1", Text("UIRoot/uiTask/progress"));
         Assert.Same(UIRoot.instance.uiTip.warnningSpr[0], icon.sprite);
         Assert.Equal(1, PlayerPrefs.GetInt("TaskIndex"));
+        Give(10000);
+        Do("click UIRoot CloseAll", "tap 400 200", "click UIRoot/uiHouse BtnLevelUp", "click UIRoot Open UIRoot/uiTask", "click UIRoot/uiTask BtnGetReward");
+        Do("click UIRoot CloseAll", "tap 300 100", "click UIRoot/uiSureTip Sure", "click UIRoot Open UIRoot/uiTask");
+        Assert.Equal(Language_data.en[322], Text("UIRoot/uiTask/des"));
+        Assert.Equal("0/1", Text("UIRoot/uiTask/progress"));
     }
 
     [Fact]
@@ -215,14 +220,14 @@ public class FlowTests : Play
     {
         CloseGuide();
         Give(100 + 180);
-        Do("tap 0 0", "click UIRoot/uiLevelUp BtnLevelUp", "click UIRoot/uiLevelUp BtnLevelUp", "click UIRoot/uiLevelUp OpenNext");
+        Do("tap 0 0", "click UIRoot/uiLevelUp BtnLevelUp", "click UIRoot/uiLevelUp BtnLevelUp", "click UIRoot/uiLevelUp/next OpenNext");
         Assert.Equal(0, GameData.Instance.levels[1]);
         Assert.Equal(-1, GameData.Instance.workingStaffs[1]);
         long gold = Gold;
         Do("wait 30");
         Assert.Equal(gold + 6 * 23, Gold); // shop 0 at level 2: 23 gold every 4.6 s
         gold = Gold;
-        Do("click UIRoot CloseAll", "click UIRoot/uiMain BtnShip", "click UIRoot/uiBigShipTip BtnSure");
+        Do("click UIRoot CloseAll", "click UIRoot/uiMain/bigShip BtnShip", "click UIRoot/uiBigShipTip BtnSure");
         Assert.Equal(gold + 10 * 23, Gold);
     }
 }

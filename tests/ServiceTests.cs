@@ -16,8 +16,8 @@ public class ServiceTests : Play
         Give(5000, 30);
         Do("tap 0 0", "click UIRoot/uiLevelUp BtnLevelUp", "click UIRoot/uiLevelUp BtnLevelUp",
             "click UIRoot/uiLevelUp BtnSetRole", "click UIRoot/uiRole BtnLuckyRole", "click UIRoot/uiRole CloseUI",
-            "click UIRoot/uiLevelUp OpenNext", "click UIRoot/uiLevelUp BtnRight");
-        string staff = Text("UIRoot/uiLevelUp/items/1/roleName");
+            "click UIRoot/uiLevelUp/next OpenNext", "click UIRoot/uiLevelUp BtnRight");
+        string staff = Text("UIRoot/uiLevelUp/node/1/roleName");
         Assert.NotEqual("", staff);
         Do("click UIRoot/uiMain BtnHouse", "click UIRoot/uiHouse BtnLevelUp");
         long gold = Gold;
@@ -30,7 +30,7 @@ public class ServiceTests : Play
         Assert.False(Open("LandMgr/lands/2"));
         Do("tap 100 0");
         Assert.Equal("1", Text("UIRoot/uiLevelUp/items/0/level"));
-        Assert.Equal(staff, Text("UIRoot/uiLevelUp/items/1/roleName"));
+        Assert.Equal(staff, Text("UIRoot/uiLevelUp/node/1/roleName"));
         Do("click UIRoot/uiLevelUp BtnLeft");
         Assert.Equal("3", Text("UIRoot/uiLevelUp/items/0/level"));
         Do("click UIRoot/uiLevelUp BtnSetRole");
@@ -43,7 +43,7 @@ public class ServiceTests : Play
     public void GoldCappedAtMaxAndDiamondsBeyondIntSurviveASecondStart()
     {
         Give(long.MaxValue - 5, 3_000_000_000);
-        Do("click UIRoot/uiMain BtnShip", "click UIRoot/uiBigShipTip BtnSure");
+        Do("click UIRoot/uiMain/bigShip BtnShip", "click UIRoot/uiBigShipTip BtnSure");
         Assert.Equal(long.MaxValue, Gold);
         Restart();
         Assert.Equal(long.MaxValue, Gold);
@@ -71,7 +71,7 @@ public class ServiceTests : Play
     public void AnalyticsStartsWithTheGameAndReportsAWatchedShipAd()
     {
         Assert.Equal(new[] { "initSdk AdsforceObject onDeepLinkCallback YOUR_ADSFORCE_APP_ID YOUR_ADSFORCE_PUBLIC_KEY https://adv-track.adsforce.io 32400", "enableCustomerEvent true" }, UnityPlugin.calls);
-        Do("click UIRoot/uiMain BtnShip", "click UIRoot/uiBigShipTip BtnSure");
+        Do("click UIRoot/uiMain/bigShip BtnShip", "click UIRoot/uiBigShipTip BtnSure");
         Assert.Equal("customerEventWithValue button_ads_ships 1", UnityPlugin.calls[^1]);
     }
 

@@ -130,7 +130,7 @@ public class StaffTests : Play
         Assert.Equal(4999, Gold);
         Do("click UIRoot Close UIRoot/uiSureTip", "wait 2", "tap 100 100");
         Assert.Equal("Needs <color=red>Snack Bar</color> at level 3", Tip);
-        Do("wait 2", "tap 0 0", "click UIRoot/uiLevelUp OpenNext");
+        Do("wait 2", "tap 0 0", "click UIRoot/uiLevelUp/next OpenNext");
         Assert.Equal("Level not reached", Tip);
         Assert.Equal("0_", PlayerPrefs.GetString("openProgress"));
     }
@@ -224,7 +224,7 @@ public class StaffTests : Play
         SkipGuide();
         Do("click UIRoot Open UIRoot/uiEpic");
         Assert.Equal("20", Text(Epic + "1/diamond"));
-        Do("click UIRoot/uiEpic BtnGet UIRoot/uiEpic/grid/1");
+        Do("click UIRoot/uiEpic/grid/1/btn BtnGet UIRoot/uiEpic/grid/1");
         Assert.Equal(10, Diamonds);
         Assert.Equal("1", Text(Epic + "1/level"));
         Assert.Equal(1, PlayerPrefs.GetInt("diamondLevel_1"));
@@ -240,11 +240,12 @@ public class StaffTests : Play
         Do("click UIRoot Open UIRoot/uiEpic");
         for (int i = 0; i < 5; i++)
         {
-            Do("click UIRoot/uiEpic BtnGet UIRoot/uiEpic/grid/1");
+            Do("click UIRoot/uiEpic/grid/1/btn BtnGet UIRoot/uiEpic/grid/1");
         }
         Assert.Equal("Max", Text(Epic + "1/diamond"));
         Assert.False(Enabled(Epic + "1/btn"));
-        Do("click UIRoot/uiEpic BtnGet UIRoot/uiEpic/grid/0");
+        Assert.Throws<Exception>(() => Do("click UIRoot/uiEpic/grid/1/btn BtnGet UIRoot/uiEpic/grid/1"));
+        Do("click UIRoot/uiEpic/grid/0/btn BtnGet UIRoot/uiEpic/grid/0");
         Assert.Equal("Not enough!", Tip);
         Assert.Equal("0", Text(Epic + "0/level"));
         Assert.Equal(0, Diamonds);
@@ -260,7 +261,7 @@ public class StaffTests : Play
         Do("click UIRoot Close UIRoot/uiLevelUp", "click UIRoot Open UIRoot/uiManual");
         Assert.Equal("Team bonus: 0%", Text(Manual + "addtive"));
         Assert.Equal("Team bonus: 5%", Text(Manual + "grid/0/addtive"));
-        Assert.Equal("Porter", Text(Manual + "grid/0/roleNames/1"));
+        Assert.Equal("Porter", Text(Manual + "grid/0/iconNode/1/1"));
         Assert.False(Open(Manual + "grid/0/iconNode/2"));
         long income = GameData.Instance.GetConsume(0);
         Do("click UIRoot Close UIRoot/uiManual", "click UIRoot/uiMain BtnRole", "click UIRoot/uiRole BtnLuckyRole");

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -40,7 +41,7 @@ public class WorldTests : Play
         for (int i = 0; i < buttons.Length; i++)
         {
             CloseAll();
-            Click("UIRoot/uiMain", "Btn" + buttons[i]);
+            Click(buttons[i] == "Ship" ? "UIRoot/uiMain/bigShip" : "UIRoot/uiMain", "Btn" + buttons[i]);
             Assert.True(Open("UIRoot/" + panels[i]), panels[i]);
         }
     }
@@ -48,7 +49,7 @@ public class WorldTests : Play
     [Fact]
     public void BigShipButtonHidesForSixtySecondsWithoutRestarting()
     {
-        Click("UIRoot/uiMain", "BtnShip");
+        Click("UIRoot/uiMain/bigShip", "BtnShip");
         Assert.Equal("Big ship!", Text("UIRoot/uiBigShipTip/tittle"));
         Click("UIRoot/uiBigShipTip", "BtnCancle");
         Do("wait 30");
@@ -56,6 +57,7 @@ public class WorldTests : Play
         Click("UIRoot/uiMain", "BigShip");
         Do("wait 29");
         Assert.False(Open("UIRoot/uiMain/bigShip"));
+        Assert.Throws<Exception>(() => Click("UIRoot/uiMain/bigShip", "BtnShip"));
         Do("wait 2");
         Assert.True(Open("UIRoot/uiMain/bigShip"));
     }
@@ -112,19 +114,21 @@ public class WorldTests : Play
         Assert.Equal("180", Text(Shop + "/items/0/needMoney"));
         Assert.Equal("2/2", Text(Shop + "/waterText"));
         Assert.Equal("3/3", Text(Shop + "/powerText"));
-        Assert.Equal("Sailor", Text(Shop + "/items/1/roleName"));
+        Assert.Equal("Sailor", Text(Shop + "/node/1/roleName"));
         Assert.True(Open(Shop + "/node"));
         Assert.Equal("Unlocks at level 3", Text(Shop + "/next/nextNeed"));
-        Click(Shop, "OpenNext");
+        Click(Shop + "/next", "OpenNext");
         Assert.Equal("Level not reached", Text(Tip));
         Assert.Equal("0_", PlayerPrefs.GetString("openProgress"));
         Click(Shop, "BtnLevelUp");
-        Click(Shop, "OpenNext");
+        Click(Shop + "/next", "OpenNext");
         Assert.Equal("0_1_", PlayerPrefs.GetString("openProgress"));
         Assert.False(Open(Shop + "/next"));
+        Assert.Equal(Shop + "/next is not shown", Assert.Throws<Exception>(() => Click(Shop + "/next", "OpenNext")).Message);
         Click(Shop, "BtnRight");
         Assert.Equal("Coffee Shop", Text(Shop + "/tittle"));
         Assert.True(Open(Shop + "/add"));
+        Assert.False(Open(Shop + "/node/1/roleName"));
         Assert.Equal("2/2", Text(Shop + "/waterText"));
         Assert.Equal("2/2", Text(Shop + "/powerText"));
         Click(Shop, "BtnRight");
@@ -208,7 +212,7 @@ public class WorldTests : Play
         Click("UIRoot/uiRole", "BtnLuckyRole");
         Click("UIRoot/uiRole", "CloseUI");
         Click(Shop, "BtnLevelUp", 9);
-        Click(Shop, "OpenNext");
+        Click(Shop + "/next", "OpenNext");
         Click(Shop, "BtnRight");
         Click(Shop, "BtnLevelUp", 5);
         Assert.Equal("4/4", Text(Shop + "/waterText"));
