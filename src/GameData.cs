@@ -362,7 +362,11 @@ public class GameData : MonoBehaviour
         //保存每一个员工的工作状态
         for (int i = 0; i < workingStaffs.Length; i++)
         {
-            if (workingStaffs[i] > index)
+            if (workingStaffs[i] == index)
+            {
+                workingStaffs[i] = -1;
+            }
+            else if (workingStaffs[i] > index)
             {
                 workingStaffs[i] -= 1;
             }
@@ -510,7 +514,8 @@ public class GameData : MonoBehaviour
         int ff = (int)(Shop_data.spend[buildingId, levelId]);//获得数据表中value的值
         float gg = ((float)num[0] / water + (float)num[1] / electric) * 0.5f; //基础获得收益的基数，水电各占一半 
         float rate1 = rate;
-        float rate2 = Role_data.spend[GetRoleIdInHouse(buildingId)];
+        int roleId = GetRoleIdInHouse(buildingId);
+        float rate2 = roleId == -1 ? 0 : Role_data.spend[roleId];
 
         float rate3 = 0;
         if (diamondLevel[0] > 0)

@@ -32,13 +32,13 @@ public class ScaleParticles : MonoBehaviour
 
         foreach (var ps in particleSystems)
         {
-            ps.startSize = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+            ps.startSize = initialSizes[i++] * ScaleSize;
 
             var renderer = ps.GetComponent<ParticleSystemRenderer>();
             if (renderer)
             {
-                renderer.lengthScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
-                renderer.velocityScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+                renderer.lengthScale = initialSizes[i++] * ScaleSize;
+                renderer.velocityScale = initialSizes[i++] * ScaleSize;
             }
         }
     }

@@ -215,7 +215,7 @@ public class UIRole : UI
         else
         {
             deleteIma.DOPause();
-            deleteIma.transform.eulerAngles = Vector3.one;
+            deleteIma.transform.eulerAngles = Vector3.zero;
         }
     }
 }

@@ -163,11 +163,10 @@ public class ServiceTests : Play
         child.AddComponent<ParticleSystemRenderer>().velocityScale = 0.5f;
         fx.AddComponent<ScaleParticles>().ScaleSize = 2;
         Do("wait 0");
-        float m = new Vector3(2, 2, 2).magnitude;
         Assert.Equal(new Vector3(2, 2, 2), fx.transform.localScale);
-        Assert.Equal(2 * m, child.GetComponent<ParticleSystem>().startSize, 4);
-        Assert.Equal(m, child.GetComponent<ParticleSystemRenderer>().lengthScale, 4);
-        Assert.Equal(0.5f * m, child.GetComponent<ParticleSystemRenderer>().velocityScale, 4);
+        Assert.Equal(4, child.GetComponent<ParticleSystem>().startSize, 4);
+        Assert.Equal(2, child.GetComponent<ParticleSystemRenderer>().lengthScale, 4);
+        Assert.Equal(1, child.GetComponent<ParticleSystemRenderer>().velocityScale, 4);
 
         var buoy = new GameObject("buoy");
         buoy.AddComponent<SimpleTween>();

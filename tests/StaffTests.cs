@@ -145,6 +145,7 @@ public class StaffTests : Play
         Do("click UIRoot/uiLucky BtnLucky", "click UIRoot/uiLucky UIClose", "wait 2.5");
         Assert.True(Open("UIRoot/uiLucky"));
         Assert.False(Open("UIRoot/uiLucky/btnLucky"));
+        Assert.True(Scenes.Find("UIRoot/uiLucky/turn").transform.localEulerAngles.z < -360, "the wheel turns several times");
         Assert.Equal(0, Diamonds);
         Do("wait 0.6");
         Assert.Equal(5, Diamonds);

@@ -285,8 +285,8 @@ namespace Adsforce {
 			int count = dic.Count;
 			int index = 0;
 			foreach (KeyValuePair<string, string> kvp in dic) {
-				jsonList = jsonList + "{\"k\":\"" + kvp.Key + "\",";
-				jsonList = jsonList + "\"v\":\"" + kvp.Value + "\"}";
+				jsonList = jsonList + "{\"k\":\"" + jsonEscape(kvp.Key) + "\",";
+				jsonList = jsonList + "\"v\":\"" + jsonEscape(kvp.Value) + "\"}";
 				if (index < count - 1) {
 					jsonList += ",";
 				} else {
@@ -308,7 +308,7 @@ namespace Adsforce {
 			int count = list.Count;
 			int index = 0;
 			foreach(string content in list) {
-				jsonList = jsonList + "\"" + content + "\"";
+				jsonList = jsonList + "\"" + jsonEscape(content) + "\"";
 				if (index < count - 1) {
 					jsonList += ",";
 				} else {
@@ -320,6 +320,10 @@ namespace Adsforce {
 
 			Debug.Log("listToString:" + jsonList);
 			return jsonList;
+		}
+
+		private static string jsonEscape(string text) {
+			return text?.Replace("\\", "\\\\").Replace("\"", "\\\"");
 		}
 
 		private static readonly string JavaClassName = "com.adsforce.sdk.unity.UnityPlugin";
