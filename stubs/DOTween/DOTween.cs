@@ -1,5 +1,6 @@
 // Stand-in for the DOTween tweening library (namespace DG.Tweening): tweens of a float run on game time, one step a
-// frame, and call OnComplete at their end (a Fast rotation takes the shortest way, within half a turn each axis);
+// frame, and call OnComplete at their end (a rotation starts from the angles read as
+// 0..360, as Unity reads them, and a Fast one takes the shortest way, within half a turn each axis);
 // DOTweenAnimation keeps only whether its looping tween plays.
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,13 +66,15 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 start = target.localEulerAngles;
+            Vector3 e = target.localEulerAngles;
+            Vector3 start = new Vector3(Turn(e.x), Turn(e.y), Turn(e.z));
             if (mode == RotateMode.Fast)
                 endValue = start + new Vector3(Shortest(endValue.x - start.x), Shortest(endValue.y - start.y), Shortest(endValue.z - start.z));
             return DOTween.To(() => 0, t => target.localEulerAngles = start + (endValue - start) * t, 1, duration);
         }
 
-        static float Shortest(float angle) => ((angle % 360) + 540) % 360 - 180;
+        static float Turn(float angle) => (angle % 360 + 360) % 360;
+        static float Shortest(float angle) => Turn(angle + 180) - 180;
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) =>
             DOTween.To(() => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue, duration);
