@@ -1,7 +1,7 @@
 // Stand-in for the DOTween tweening library (namespace DG.Tweening): tweens of a float run on game time, one step a
-// frame, and call OnComplete at their end (a rotation starts from the angles read as
-// 0..360, as Unity reads them, and a Fast one takes the shortest way, within half a turn each axis);
-// DOTweenAnimation keeps only whether its looping tween plays.
+// frame, and call OnComplete at their end (a rotation starts from the angles read as 0..360, as Unity reads them,
+// and a Fast one takes the shortest way, within half a turn each axis); DOTweenAnimation keeps only whether its
+// looping tween plays.
 using System.Collections.Generic;
 using UnityEngine;
 
