@@ -160,7 +160,7 @@ public class GameData : MonoBehaviour
         if ((int)type == (int)MoneyType.Gold)
         {
             if (number > 0)
-                UIRoot.instance.uiTask.Get(1, number, 0);
+                UIRoot.instance.uiTask.Get(TaskType.gold, number, 0);
 
             UIRoot.instance.uiLevelUp.UpdateUI();
 

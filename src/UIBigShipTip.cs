@@ -72,7 +72,7 @@ public class UIBigShipTip : UI
         {
             UIRoot.instance.Close(this);
             UIRoot.instance.uiMain.BigShip();
-            UIRoot.instance.uiTask.Get(4, 1L, 0L);
+            UIRoot.instance.uiTask.Get(TaskType.bigShip, 1, 0);
             ShipControler.Instance.GenerateShip(true);
             GameSetting.Send("button_ads_ships");
         }

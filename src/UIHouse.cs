@@ -44,8 +44,8 @@ public class UIHouse : UI {
 		GameData.Instance.GetMoney(MoneyType.Gold, -price);
 		GameData.Instance.BaseBuildingLevelUp(buildingId);
 		UpdateItems();
-		UIRoot.instance.uiTask.Get(2, 1);
-		UIRoot.instance.uiTask.Get(5, level + 1, buildingId);
+		UIRoot.instance.uiTask.Get(TaskType.houseLevelUp, 1);
+		UIRoot.instance.uiTask.Get(TaskType.houseLevel, level + 1, buildingId);
 		LandResourceMgr.Instance.UpdateAssigned();
 	}
 
@@ -53,8 +53,8 @@ public class UIHouse : UI {
 		int level = GameData.Instance.baseBuildingLevel[buildingId];
 		GameData.Instance.BaseBuildingLevelUp(buildingId);
 		UpdateItems();
-		UIRoot.instance.uiTask.Get(2, 1);
-		UIRoot.instance.uiTask.Get(5, level + 1, buildingId);
+		UIRoot.instance.uiTask.Get(TaskType.houseLevelUp, 1);
+		UIRoot.instance.uiTask.Get(TaskType.houseLevel, level + 1, buildingId);
 		LandResourceMgr.Instance.UpdateAssigned();
 	}
 

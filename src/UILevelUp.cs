@@ -40,7 +40,7 @@ public class UILevelUp : UI {
 			GameData.Instance.BuildingLevelUp(buildingId);
 			LandResourceMgr.Instance.UpdateAssigned();
 			UpdateItems();
-			UIRoot.instance.uiTask.Get(6, buildingLevel, buildingId);
+			UIRoot.instance.uiTask.Get(TaskType.shopLevel, buildingLevel, buildingId);
 			UIRoot.instance.uiMain.UpdateSec();
 		} else {
 			UIRoot.instance.uiTip.Tip(69);
@@ -51,7 +51,7 @@ public class UILevelUp : UI {
 		GameData.Instance.BuildingLevelUp(buildingId);
 		LandResourceMgr.Instance.UpdateAssigned();
 		UpdateItems();
-		UIRoot.instance.uiTask.Get(6, buildingLevel, buildingId);
+		UIRoot.instance.uiTask.Get(TaskType.shopLevel, buildingLevel, buildingId);
 		UIRoot.instance.uiMain.UpdateSec();
 	}
 
@@ -183,7 +183,7 @@ public class UILevelUp : UI {
 		LandResourceMgr.Instance.UpdateAssigned();
 		UIRoot.instance.uiMain.UpdateSec();
 		UpdateNext();
-		UIRoot.instance.uiTask.Get(7, nextBuildId);
+		UIRoot.instance.uiTask.Get(TaskType.openBuilding, nextBuildId);
 	}
 
 	public void UpdateNext() {

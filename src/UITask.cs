@@ -40,14 +40,14 @@ public class UITask : UI
         }
         long need = Task_data.need[taskIndex];
         bool wasDone = taskProgress >= need;
-        if (type <= 4)
+        if (type <= (int)TaskType.bigShip)
         {
             taskProgress += value;
         }
         else
         {
             int taskId = Task_data.id[taskIndex];
-            if (type == 7)
+            if (type == (int)TaskType.openBuilding)
             {
                 id = value;
                 value = 1;
