@@ -157,7 +157,7 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetString(Enum.GetNames(typeof(MoneyType))[(int)type], money[(int)type].ToString());
         }
 
-        if ((int)type == (int)MoneyType.Gold)
+        if (type == MoneyType.Gold)
         {
             if (number > 0)
                 UIRoot.instance.uiTask.Get(TaskType.gold, number, 0);
@@ -511,8 +511,8 @@ public class GameData : MonoBehaviour
 
         float[] num = LandResourceMgr.Instance.GetAssignedNumber(buildingId);//拿到这个商店资源分配的数量 分为水电两类
 
-        int ff = (int)(Shop_data.spend[buildingId, levelId]);//获得数据表中value的值
-        float gg = ((float)num[0] / water + (float)num[1] / electric) * 0.5f; //基础获得收益的基数，水电各占一半 
+        int ff = Shop_data.spend[buildingId, levelId];//获得数据表中value的值
+        float gg = (num[0] / water + num[1] / electric) * 0.5f; //基础获得收益的基数，水电各占一半 
         float rate1 = rate;
         int roleId = GetRoleIdInHouse(buildingId);
         float rate2 = roleId == -1 ? 0 : Role_data.spend[roleId];
@@ -564,7 +564,7 @@ public class GameData : MonoBehaviour
         int ff = 0;
         if (levels[buildingId] != -1)
         {
-            ff = (int)(Shop_data.water[buildingId, levels[buildingId]]);
+            ff = Shop_data.water[buildingId, levels[buildingId]];
         }
         int levelEpic = diamondLevel[3];
         if (levelEpic > 0)
@@ -584,7 +584,7 @@ public class GameData : MonoBehaviour
         int ff = 0;
         if (levels[buildingId] != -1)
         {
-            ff = (int)(Shop_data.electric[buildingId, levels[buildingId]]);
+            ff = Shop_data.electric[buildingId, levels[buildingId]];
         }
         int levelEpic = diamondLevel[4];
         if (levelEpic > 0)
@@ -605,7 +605,7 @@ public class GameData : MonoBehaviour
             int levelId = levels[i];
             if (levelId >= 0) //shop的等级
             {
-                sec += ((long)((int)(Shop_data.spend[i, levelId]) * (60f / Shop_data.countDown[i, levelId]) * 0.9f));
+                sec += (long)(Shop_data.spend[i, levelId] * (60f / Shop_data.countDown[i, levelId]) * 0.9f);
             }
         }
         int levelEpic = diamondLevel[0];

@@ -13,7 +13,7 @@ public class ShipControler : MonoBehaviour
     public void GenerateShip(bool big)
     {
         int passengers = big
-            ? (int)LevelUp_data.bigship[GameData.Instance.GetBaseHouseLevel(2)]
+            ? LevelUp_data.bigship[GameData.Instance.GetBaseHouseLevel(2)]
             : (int)GameData.Instance.GetShips();
         List<int> shops = ShopManager.TradingShops();
         if (shops.Count == 0)

@@ -57,7 +57,7 @@ public class UIBigShipTip : UI
             tittle.text = LanguageMgr.Instance.GetById(194);
             goldIma.gameObject.SetActive(true);
             des.gameObject.SetActive(false);
-            money = (GameData.Instance.GetSec());
+            money = GameData.Instance.GetSec();
             reward.text = EasyCode.LongString((long)(money * mulNo));
             noThanks.text = EasyCode.LongString((long)(money * mulNo));
             watch.text = EasyCode.LongString((long)(money * mulYes));

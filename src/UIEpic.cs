@@ -67,7 +67,7 @@ public class UIEpic : UI
         else
         {
             ep.btn.enabled = true;
-            ep.diamond.text = EasyCode.LongString((long)EpicView_data.diamond[i, level]);
+            ep.diamond.text = EasyCode.LongString(EpicView_data.diamond[i, level]);
             ep.des1.text = LanguageMgr.Instance.GetById(EpicView_data.des[i]).Replace("_", (EpicView_data.property[i, level] * 100).ToString());
             bool diamondEnough = GameData.Instance.GetMoneyEnough(MoneyType.Diamond, EpicView_data.diamond[i,level]);
             if (diamondEnough)

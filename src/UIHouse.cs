@@ -37,7 +37,7 @@ public class UIHouse : UI {
 			return;
 		}
 		long price = House_data.price[buildingId, level];
-		if (!GameData.Instance.GetMoneyEnough(MoneyType.Gold, (long)price)) {
+		if (!GameData.Instance.GetMoneyEnough(MoneyType.Gold, price)) {
 			UIRoot.instance.uiTip.Tip(69);
 			return;
 		}
@@ -86,7 +86,7 @@ public class UIHouse : UI {
 			string nextValue = path.Split('_')[0] + addStr + path.Split('_')[1];
 			item.desc.text = nextValue;
 			item.needMoney.text = EasyCode.LongString(House_data.price[buildingId,level] );
-			long price = (long)House_data.price[buildingId,level];
+			long price = House_data.price[buildingId,level];
 			bool isEnough = GameData.Instance.GetMoneyEnough(MoneyType.Gold, price);
 			if (isEnough) {
 				item.levelBG.material = null;

@@ -70,8 +70,8 @@ public class UILevelUp : UI {
 		float[] assigned = LandResourceMgr.Instance.GetAssignedNumber(buildingId);//[0]水[1]电
 		waterText.text = (int)assigned[0] + "/" + buildingNeedWater;
 		powerText.text = (int)assigned[1] + "/" + buildingNeedPower;
-		var waterRatio = (float)(int)assigned[0] / (float)buildingNeedWater;
-		var powerRatio = (float)(int)assigned[1] / (float)buildingNeedPower;
+		var waterRatio = (int)assigned[0] / (float)buildingNeedWater;
+		var powerRatio = (int)assigned[1] / (float)buildingNeedPower;
 		waterFill.fillAmount = waterRatio;
 		powerFill.fillAmount = powerRatio;
 		warningWater.SetActive(waterRatio < 1f);
