@@ -188,8 +188,7 @@ public class GameData : MonoBehaviour
     /// <returns></returns>
     public bool GetMoneyEnough(MoneyType type, long need)
     {
-        long ff = GetMoneyNumber(type);
-        if (ff >= need)
+        if (GetMoneyNumber(type) >= need)
         {
             return true;
         }
@@ -328,16 +327,16 @@ public class GameData : MonoBehaviour
             epic = 1 + EpicView_data.property[2, diamondLevel[2] - 1];
         }
         float rate1 = (level / (50f * epic)) + 0.2f;
-        float ff = UnityEngine.Random.Range(0, 0);
-        rate1 = Role_data.line[id] * (1 + ff);
+        float lineRandom = UnityEngine.Random.Range(0, 0);
+        rate1 = Role_data.line[id] * (1 + lineRandom);
 
         float rate2 = (level / (50f * epic)) + 0.2f;
-        float ff2 = UnityEngine.Random.Range(0, 0);
-        rate2 = Role_data.spend[id] * (1 + ff2);
+        float spendRandom = UnityEngine.Random.Range(0, 0);
+        rate2 = Role_data.spend[id] * (1 + spendRandom);
 
         float rate3 = (level / (50f * epic)) + 0.2f;
-        float ff3 = UnityEngine.Random.Range(0, 0);
-        rate3 = Role_data.countDown[id] * (1 + ff3);
+        float countDownRandom = UnityEngine.Random.Range(0, 0);
+        rate3 = Role_data.countDown[id] * (1 + countDownRandom);
 
         rolesLine.Add(rate1);
         rolesSpend.Add(rate2);
@@ -466,15 +465,15 @@ public class GameData : MonoBehaviour
     /// </summary>
     public void UpdateRate()
     {
-        float allRage = 0;
+        float allRate = 0;
         for (int i = 0; i < RoleManualview_data.id.Length; i++)
         {
             if (Check(i))
             {
-                allRage += RoleManualview_data.bonusValue[i] / 100f;
+                allRate += RoleManualview_data.bonusValue[i] / 100f;
             }
         }
-        rate = allRage;
+        rate = allRate;
     }
 
     /// <summary>
@@ -509,10 +508,10 @@ public class GameData : MonoBehaviour
         int water = GetWater(buildingId);   //一个shop的水的需求量
         int electric = GetPower(buildingId);   //一个shop的电的需求量
 
-        float[] num = LandResourceMgr.Instance.GetAssignedNumber(buildingId);//拿到这个商店资源分配的数量 分为水电两类
+        float[] assigned = LandResourceMgr.Instance.GetAssignedNumber(buildingId);//拿到这个商店资源分配的数量 分为水电两类
 
-        int ff = Shop_data.spend[buildingId, levelId];//获得数据表中value的值
-        float gg = (num[0] / water + num[1] / electric) * 0.5f; //基础获得收益的基数，水电各占一半 
+        int spend = Shop_data.spend[buildingId, levelId];//获得数据表中value的值
+        float supplyRate = (assigned[0] / water + assigned[1] / electric) * 0.5f; //基础获得收益的基数，水电各占一半 
         float rate1 = rate;
         int roleId = GetRoleIdInHouse(buildingId);
         float rate2 = roleId == -1 ? 0 : Role_data.spend[roleId];
@@ -529,8 +528,7 @@ public class GameData : MonoBehaviour
             rate4 = 1;
         }
 
-        int ss = (int)(ff * (rate1 + rate2 + rate3 + rate4) * gg);  //计算公式
-        return ss;
+        return (int)(spend * (rate1 + rate2 + rate3 + rate4) * supplyRate);  //计算公式
     }
 
     /// <summary>
@@ -561,17 +559,17 @@ public class GameData : MonoBehaviour
     /// <returns></returns>
     public int GetWater(int buildingId)
     {
-        int ff = 0;
+        int water = 0;
         if (levels[buildingId] != -1)
         {
-            ff = Shop_data.water[buildingId, levels[buildingId]];
+            water = Shop_data.water[buildingId, levels[buildingId]];
         }
         int levelEpic = diamondLevel[3];
         if (levelEpic > 0)
         {
-            ff = (int)(ff * (1f - EpicView_data.property[3, levelEpic - 1]));
+            water = (int)(water * (1f - EpicView_data.property[3, levelEpic - 1]));
         }
-        return ff;
+        return water;
     }
 
     /// <summary>
@@ -581,17 +579,17 @@ public class GameData : MonoBehaviour
     /// <returns></returns>
     public int GetPower(int buildingId)
     {
-        int ff = 0;
+        int power = 0;
         if (levels[buildingId] != -1)
         {
-            ff = Shop_data.electric[buildingId, levels[buildingId]];
+            power = Shop_data.electric[buildingId, levels[buildingId]];
         }
         int levelEpic = diamondLevel[4];
         if (levelEpic > 0)
         {
-            ff = (int)(ff * (1f - EpicView_data.property[4, levelEpic - 1]));
+            power = (int)(power * (1f - EpicView_data.property[4, levelEpic - 1]));
         }
-        return ff;
+        return power;
     }
 
     /// <summary>
@@ -622,13 +620,13 @@ public class GameData : MonoBehaviour
     /// <returns></returns>
     public int GetPackCapacity()
     {
-        int sec = 24;
+        int capacity = 24;
         int levelEpic = diamondLevel[1];
         if (levelEpic > 0)
         {
-            sec = (int)(sec * (1 + EpicView_data.property[1, levelEpic - 1]));
+            capacity = (int)(capacity * (1 + EpicView_data.property[1, levelEpic - 1]));
         }
-        return sec;
+        return capacity;
     }
 
     /// <summary>

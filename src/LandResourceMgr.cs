@@ -30,10 +30,9 @@ public class LandResourceMgr : MonoBehaviour
         float myPower = House_data.value[4, powerLevel];
         for (int i = 0; i < waterArray.Length; i++)
         {
-            int index = i;
-            int level = GameData.Instance.levels[index];
-            int needWater = GameData.Instance.GetWater(index);
-            int needPower = GameData.Instance.GetPower(index);
+            int level = GameData.Instance.levels[i];
+            int needWater = GameData.Instance.GetWater(i);
+            int needPower = GameData.Instance.GetPower(i);
             if (level == -1)//没开通
             {
                 waterArray[i] = 0;

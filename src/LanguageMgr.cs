@@ -34,10 +34,10 @@ public class LanguageMgr : MonoBehaviour
         }
 
         string lastLanguage = PlayerPrefs.GetString("Language", string.Empty);
-        string[] anim = Enum.GetNames(typeof(LanguageType));
-        for (int i = 0; i < anim.Length; i++)
+        string[] languageNames = Enum.GetNames(typeof(LanguageType));
+        for (int i = 0; i < languageNames.Length; i++)
         {
-            if (lastLanguage.Equals(anim[i]))
+            if (lastLanguage.Equals(languageNames[i]))
             {
                 type = (LanguageType)Enum.Parse(typeof(LanguageType), lastLanguage);
             }

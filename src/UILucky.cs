@@ -41,7 +41,7 @@ public class UILucky : UI {
 		rand = Random.Range(0, 6);//坐拥七彩炫光点击开启抽奖和转动转盘
 		float addRotation = (360 * 3 + 360 + (360 - 60 * rand));//转几圈后停到指定位置
 															//生成tween对象
-		Tweener tweenerTest = turn.DOLocalRotate(new Vector3(0, 0, -addRotation), 3f, RotateMode.FastBeyond360).OnComplete(
+		turn.DOLocalRotate(new Vector3(0, 0, -addRotation), 3f, RotateMode.FastBeyond360).OnComplete(
 			() => {
 				if (rand % 2 == 0) {
 					GameData.Instance.GetMoney(MoneyType.Gold, rewards[rand]);

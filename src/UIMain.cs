@@ -131,8 +131,8 @@ public class UIMain : UI
         string[] types = Enum.GetNames(typeof(MoneyType));
         for (int i = 0; i < types.Length; i++)
         {
-            long l = GameData.Instance.GetMoneyNumber((MoneyType)i);
-            UpdateResources(i, l, l);
+            long number = GameData.Instance.GetMoneyNumber((MoneyType)i);
+            UpdateResources(i, number, number);
         }
     }
 }

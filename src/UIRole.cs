@@ -109,15 +109,15 @@ public class UIRole : UI
         else
         {
             curWorking.gameObject.SetActive(true);
-            int index1 = GameData.Instance.workingStaffs[buildingId];
-            curWorking.index = index1;
-            int id = GameData.Instance.rolesId[index1];
+            int workingIndex = GameData.Instance.workingStaffs[buildingId];
+            curWorking.index = workingIndex;
+            int id = GameData.Instance.rolesId[workingIndex];
             curWorking.iconName.text = LanguageMgr.Instance.GetById(Role_data.name[id]);
-            curWorking.level.text = (GameData.Instance.rolesLevel[index1] + 1) + "";
+            curWorking.level.text = (GameData.Instance.rolesLevel[workingIndex] + 1) + "";
             curWorking.icon.sprite = UIRoot.instance.uiRole.icons[id];
-            curWorking.gold.text = LanguageMgr.Instance.GetById(71) + "：X" + GameData.Instance.rolesSpend[index1];
-            curWorking.speed.text = LanguageMgr.Instance.GetById(72) + "：X" + GameData.Instance.rolesCountDown[index1];
-            curWorking.waitNum.text = LanguageMgr.Instance.GetById(73) + "：X" + GameData.Instance.rolesLine[index1];
+            curWorking.gold.text = LanguageMgr.Instance.GetById(71) + "：X" + GameData.Instance.rolesSpend[workingIndex];
+            curWorking.speed.text = LanguageMgr.Instance.GetById(72) + "：X" + GameData.Instance.rolesCountDown[workingIndex];
+            curWorking.waitNum.text = LanguageMgr.Instance.GetById(73) + "：X" + GameData.Instance.rolesLine[workingIndex];
             curWorking.des.text = LanguageMgr.Instance.GetById(74).Replace("_", LanguageMgr.Instance.GetById(Shop_data.name[buildingId]));
         }
         UpdateCanDelete();
@@ -151,7 +151,6 @@ public class UIRole : UI
         int id = _item.index;
         int workId = GameData.Instance.rolesWorkIn[id];
         int curRoleId = GameData.Instance.workingStaffs[buildingId];
-        int curBuildingId = buildingId;
         if (isRecruit)
         {
             if (workId == -1)
@@ -164,14 +163,14 @@ public class UIRole : UI
                 {
                     GameData.Instance.rolesWorkIn[curRoleId] = -1;
                 }
-                GameData.Instance.RoleWorkIn(id, curBuildingId);
+                GameData.Instance.RoleWorkIn(id, buildingId);
                 Tween.TweenBoard(curWorking.transform, 0);
                 UpdateItems();
             }
             else
             {
-                GameData.Instance.rolesWorkIn[id] = curBuildingId;
-                GameData.Instance.workingStaffs[curBuildingId] = id;
+                GameData.Instance.rolesWorkIn[id] = buildingId;
+                GameData.Instance.workingStaffs[buildingId] = id;
                 GameData.Instance.rolesWorkIn[curRoleId] = workId;
                 GameData.Instance.workingStaffs[workId] = curRoleId;
             }

@@ -19,8 +19,8 @@ public class UISetting : UI
     public override void Open()
     {
 
-        int language = (int)LanguageMgr.Instance.type;
-        languageDropdown.value = language;
+        int languageIndex = (int)LanguageMgr.Instance.type;
+        languageDropdown.value = languageIndex;
 
     }
     public void BtnSound()
