@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16-23 of GAPS.md: store, settings, language, big ship and drone, popups, tutorial, tasks, shop income.
+// Store, settings, language, big ship and drone, popups, tutorial, tasks, shop income.
 public class FlowTests : Play
 {
     // At the start shop 0 (level 0, staffed, supplied) earns 10 gold every 5 s; income 108/min; a big ship brings 10.

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3-7 and 24: main HUD, taps on the world, shop and base building panels, water and power, world markers.
+// Main HUD, taps on the world, shop and base building panels, water and power, world markers.
 // The tutorial is taken as seen before, so that its panel stays closed.
 public class WorldTests : Play
 {
