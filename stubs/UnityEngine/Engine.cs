@@ -261,7 +261,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string field)
         {
-            object v = (object)type.GetField(field)?.GetValue(null) ?? type.GetProperty(field)?.GetValue(null);
+            object v = type.GetField(field)?.GetValue(null) ?? type.GetProperty(field)?.GetValue(null);
             return v is T t ? t : (T)(object)new AndroidJavaObject(v);
         }
     }
