@@ -285,8 +285,8 @@ namespace Adsforce {
 			int count = dic.Count;
 			int index = 0;
 			foreach (KeyValuePair<string, string> kvp in dic) {
-				jsonList = jsonList + "{\"k\":\"" + jsonEscape(kvp.Key) + "\",";
-				jsonList = jsonList + "\"v\":\"" + jsonEscape(kvp.Value) + "\"}";
+				jsonList = jsonList + "{\"k\":" + jsonString(kvp.Key) + ",";
+				jsonList = jsonList + "\"v\":" + jsonString(kvp.Value) + "}";
 				if (index < count - 1) {
 					jsonList += ",";
 				} else {
@@ -308,7 +308,7 @@ namespace Adsforce {
 			int count = list.Count;
 			int index = 0;
 			foreach(string content in list) {
-				jsonList = jsonList + "\"" + jsonEscape(content) + "\"";
+				jsonList = jsonList + jsonString(content);
 				if (index < count - 1) {
 					jsonList += ",";
 				} else {
@@ -322,8 +322,9 @@ namespace Adsforce {
 			return jsonList;
 		}
 
-		private static string jsonEscape(string text) {
-			return text?.Replace("\\", "\\\\").Replace("\"", "\\\"");
+		// A JSON string, quoted and escaped by the plug-in's MiniJSON; null as "".
+		private static string jsonString(string text) {
+			return MiniJSON.jsonEncode(text ?? string.Empty);
 		}
 
 		private static readonly string JavaClassName = "com.adsforce.sdk.unity.UnityPlugin";
